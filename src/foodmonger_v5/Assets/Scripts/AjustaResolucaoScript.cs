@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AjustaResolucaoScript : MonoBehaviour 
+{
+	void Awake () 
+	{
+		Screen.SetResolution(800,480,false);	
+	}
+}
