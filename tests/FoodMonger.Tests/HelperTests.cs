@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 // Job 12: the two helpers, each in a scene of one object.
 public class HelperTests
 {
@@ -13,11 +11,6 @@ public class HelperTests
         camera.AddComponent<Camera>();
         camera.transform.position = new Vector3(0, 0, -10);
         return new GameObject(name);
-    }
-
-    static void Frames(int n)
-    {
-        for (int i = 0; i < n; i++) Engine.Step();
     }
 
     [Fact]
@@ -32,15 +25,15 @@ public class HelperTests
             g.AddComponent<Move>();
         });
         SceneManager.LoadScene("move");
-        Frames(1);
+        Game.Frames(1);
         Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(2, 1, -10));
         Input.Set("mouse 0", 1);
-        Frames(50);
+        Game.Frames(50);
         Assert.Equal(new Vector2(2, 1), (Vector2)agent.transform.position);
 
         Input.Set("mouse 0", 0);
         Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(-3, 0, -10));
-        Frames(50);
+        Game.Frames(50);
         Assert.Equal(new Vector2(2, 1), (Vector2)agent.transform.position);
     }
 
@@ -50,12 +43,12 @@ public class HelperTests
         MoveUpDown mover = null;
         SceneManager.Register("updown", () => mover = Scene("Bob").AddComponent<MoveUpDown>());
         SceneManager.LoadScene("updown");
-        Frames(1);
-        Frames(50);
+        Game.Frames(1);
+        Game.Frames(50);
         Assert.Equal(1f, mover.transform.position.y, 0.1f);
-        Frames(24);
+        Game.Frames(24);
         Assert.Equal(1.5f, mover.transform.position.y, 0.1f);
-        Frames(50);
+        Game.Frames(50);
         Assert.Equal(0.5f, mover.transform.position.y, 0.1f);
     }
 }
