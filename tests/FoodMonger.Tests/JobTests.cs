@@ -202,6 +202,9 @@ public class JobTests
         Assert.Equal(new Vector2(50, 50), mosquito.destination);
         mosquito.transform.position = new Vector2(50.5f, 60);
         Game.Frames(1);
+        Assert.Equal(new Vector2(50, 50), mosquito.destination);
+        mosquito.transform.position = new Vector2(50.5f, 50.5f);
+        Game.Frames(1);
         Assert.NotEqual(new Vector2(50, 50), mosquito.destination);
     }
 
@@ -229,7 +232,7 @@ public class JobTests
         var nav = filha.GetComponent<NavMeshAgent2D>();
         Vector2 goal = nav.destination;
         Assert.True(goal.x >= -7 && goal.x <= -1 && goal.y >= -4 && goal.y <= -2 && goal.x == (int)goal.x, goal.ToString());
-        Game.Seconds(16);
+        Game.Seconds(8);
         Assert.NotEqual(goal, nav.destination);
     }
 

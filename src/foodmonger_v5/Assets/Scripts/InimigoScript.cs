@@ -81,7 +81,7 @@ public class InimigoScript : MonoBehaviour
 	{
 		
 		if (((transform.position.x - nav.destination.x) <= 1f && (transform.position.x - nav.destination.x) >= -1f)
-			||((transform.position.y - nav.destination.y) <= 1f && (transform.position.y - nav.destination.y) >= -1f)) 
+			&&((transform.position.y - nav.destination.y) <= 1f && (transform.position.y - nav.destination.y) >= -1f)) 
 		{
 			SetaDestino();
 		}
