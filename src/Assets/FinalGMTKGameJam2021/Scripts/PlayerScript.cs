@@ -46,7 +46,7 @@ public class PlayerScript : MonoBehaviour
     private Vector3 mousePosition;
     private Vector3 mouseWorldPosition;
     private GameObject[] placeholders;
-    private SpriteRenderer armarRenderer;
+    private SpriteRenderer armaRenderer;
     private SpriteRenderer rend;
     private SpriteRenderer escudoRend;
 
@@ -60,7 +60,7 @@ public class PlayerScript : MonoBehaviour
 
         placeholders = GameObject.FindGameObjectsWithTag("Placeholder");
 
-        armarRenderer = arma.GetComponent<SpriteRenderer>();
+        armaRenderer = arma.GetComponent<SpriteRenderer>();
         rend = GetComponent<SpriteRenderer>();
         escudoRend = escudo.GetComponent<SpriteRenderer>();
         escudo.SetActive(false);
@@ -95,9 +95,9 @@ public class PlayerScript : MonoBehaviour
     {
         Vector2 offset = new Vector2(0f, 0f);
         string text = "repelente";
-        float delay = 1.4f;
+        float escala = 1.4f;
 
-        manager.MostraTextoQualificador(text, offset, delay);
+        manager.MostraTextoQualificador(text, offset, escala);
         manager.MostraTextoPlayer("protege a familia");
     }
 
@@ -138,14 +138,14 @@ public class PlayerScript : MonoBehaviour
     {
         if(piscaRepelente) PiscaSprite(escudoRend);
 
-        if(!armarRenderer.enabled && Time.time > tempo) armarRenderer.enabled = true;
+        if(!armaRenderer.enabled && Time.time > tempo) armaRenderer.enabled = true;
         
         Move();
 
         if(Input.GetButton("Fire1") && Time.time > tempo)
         { 
             Atira(tiroDoisPrefab, velocidadeTiroDois, false);
-            armarRenderer.enabled = false;
+            armaRenderer.enabled = false;
             tempo = Time.time + delayTiroChinelo;
         }
     }
