@@ -178,7 +178,7 @@ public class InimigoScript : MonoBehaviour
 	{
 		if(!contado)
 		{
-			GameObject _vfx = (GameObject)Instantiate(hitVFX,transform.position,Quaternion.identity);
+			GameObject _vfx = Instantiate(hitVFX,transform.position,Quaternion.identity);
 			Destroy(_vfx,0.3f);
 			Invoke ("InativaCollider",0.05f);
 			EfeitoHit();

@@ -204,7 +204,7 @@ public class PlayerScript : MonoBehaviour
             aSource.PlayOneShot(lancaChineloClip);
         }
         
-        GameObject instance = Instantiate(pref, armaPHolder.transform.position, placQ) as GameObject;
+        GameObject instance = Instantiate(pref, armaPHolder.transform.position, placQ);
         Rigidbody2D instanceRb = instance.GetComponent<Rigidbody2D>();
         instanceRb.AddForce(instance.transform.up * vel);
 
