@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Job 12: the two helpers, each in a scene of one object.
+// The two helpers, each in a scene of one object.
 public class HelperTests
 {
     static GameObject Scene(string name)

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// The branches that the jobs rest on.
+// The branches that the game's parts rest on.
 public class RuleTests
 {
     [Fact]

@@ -4,8 +4,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// One test a job of the game, through the example's scenes.
-public class JobTests
+// One test for each part of the game, through the example's scenes.
+public class GameTests
 {
     static string Scene => SceneManager.GetActiveScene().name;
 
